@@ -13,13 +13,13 @@ public class LevelTests : Scene {
         volley.ball = Prefab("ball");
         Engine.Run(0.3f);
         Assert.Equal(3, Spawned.all.Count);
+        Engine.Run(3.3f);
+        Assert.Equal(6, Spawned.all.Count);
         Assert.All(Spawned.all, b => {
             Assert.InRange(b.transform.position.x, 8, 12);
             Assert.InRange(b.transform.position.z, 7, 13);
             Assert.Equal(10, b.transform.position.y);
         });
-        Engine.Run(3.3f);
-        Assert.Equal(6, Spawned.all.Count);
         cannon.SendMessage("killMe");
         Engine.Run(4);
         Assert.Equal(6, Spawned.all.Count);
