@@ -192,7 +192,7 @@ namespace UnityEngine {
         internal static IEnumerable<GameObject> Live() { return scene.Where(g => g.activeInHierarchy).ToList(); }
 
         static IEnumerable<MonoBehaviour> Scripts() {
-            return Live().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.enabled && !b.destroyed).ToList();
+            return Live().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.enabled).ToList();
         }
 
         /// <summary>Runs one frame: new scripts start, then dt seconds pass before Update.</summary>
@@ -207,7 +207,7 @@ namespace UnityEngine {
             time += Time.deltaTime;
             foreach (var body in Live().Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null && !r.isKinematic))
                 body.transform.position += body.velocity * Time.deltaTime;
-            foreach (var b in Scripts()) if (!b.destroyed) b.Call("Update");
+            foreach (var b in Scripts()) b.Call("Update");
             foreach (var r in routines.ToList()) {
                 if (r.owner.destroyed) routines.Remove(r);
                 else if (r.frame < frame && time >= r.resumeAt - Epsilon && r.owner.gameObject.activeInHierarchy) Step(r);
