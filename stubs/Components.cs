@@ -48,6 +48,8 @@ namespace UnityEngine {
         public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : new Color(0, 0, 0, 0); }
         public void SetColor(string property, Color color) { colors[property] = color; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+
+        internal Material Copy() { return new Material { colors = new Dictionary<string, Color>(colors), mainTexture = mainTexture }; }
     }
 
     public class Renderer : Component {
@@ -55,6 +57,13 @@ namespace UnityEngine {
         public Material[] materials = { new Material() };
         public Material material { get { return materials[0]; } set { materials[0] = value; } }
         public Material sharedMaterial { get { return materials[0]; } }
+
+        /// <summary>A copy gets its own materials, so that changing one copy's colours leaves the others.</summary>
+        internal override Component Copy() {
+            var copy = (Renderer)base.Copy();
+            copy.materials = materials.Select(m => m.Copy()).ToArray();
+            return copy;
+        }
     }
 
     public class TextMesh : Component {

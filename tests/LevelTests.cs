@@ -167,16 +167,21 @@ public class LevelTests : Scene {
     [Fact]
     public void HitEffectFacesTheCameraFadesAndGoes() {
         Make("camera", tag: "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
-        var hit = Make("hit");
-        hit.AddComponent<Renderer>().material.SetColor("_TintColor", Color.white);
-        hit.AddComponent<FadeHit>();
+        var prefab = Engine.Prefab(new GameObject("hit"));
+        prefab.AddComponent<Renderer>().material.SetColor("_TintColor", Color.white);
+        prefab.AddComponent<FadeHit>();
+        var hit = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         Engine.Frame(0.02f);
         Assert.Equal(0.9f, hit.renderer.material.GetColor("_TintColor").a, 3);
         Near(new Vector3(0, 0, -1), hit.transform.TransformDirection(Vector3.forward));
         Engine.Run(1.16f);
-        Assert.NotNull(GameObject.Find("hit"));
+        Assert.NotNull(GameObject.Find("hit(Clone)"));
         Engine.Frame(0.02f);
-        Assert.Null(GameObject.Find("hit"));
+        Assert.Null(GameObject.Find("hit(Clone)"));
+        // The next hit from the same prefab fades from full alpha again.
+        var next = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        Engine.Frame(0.02f);
+        Assert.Equal(0.9f, next.renderer.material.GetColor("_TintColor").a, 3);
     }
 
     [Fact]
