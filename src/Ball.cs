@@ -18,8 +18,7 @@ public class Ball : MonoBehaviour {
 	}
 
     void OnCollisionEnter(Collision other) {
-        // Runs once per contact point, so a multi-point hit spawns several explosions in one
-        // collision.
+        // Only the first contact point explodes, so a multi-point hit spawns one explosion.
         foreach (ContactPoint contact in other.contacts) {
             audio.Play();
             Instantiate(explosionParticle, gameObject.transform.position, transform.rotation);
@@ -29,6 +28,7 @@ public class Ball : MonoBehaviour {
             rigidbody.isKinematic = true;
             collider.isTrigger = true;
             Destroy(gameObject, 1.4f);
+            break;
         }
     }
 }

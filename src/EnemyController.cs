@@ -12,7 +12,7 @@ public class EnemyController : MonoBehaviour {
     public float secWaitToRun = 3;                  //Segundos para esperar antes de iniciar a corrida.
     public float secWaitToAtk = 1.5f;               //Segundos para esperar antes de iniciar o primeiro ataque.
     /// <summary>
-    /// Counted from each runTime call; when it runs out the enemy goes idle and restarts the run
+    /// Counted from the latest runTime call; when it runs out the enemy goes idle and restarts the run
     /// timer, so chasing loops.
     /// </summary>
     public float secStopChase = 3;                  //Segundos para o inimigo desistir da corrida em direção ao player.
@@ -68,9 +68,9 @@ public class EnemyController : MonoBehaviour {
 
         //---------------- VARIAVEIS ---------------//
         enemySt = EnemyState.idle;
-        // Every enemy is removed after 20 seconds even if never killed; this also ends its running
-        // coroutines.
-        Destroy(this.gameObject, 20f);
+        // Every enemy is removed after 20 seconds even if never killed: the root goes, with this
+        // child and its running coroutines.
+        Destroy(father, 20f);
         //--------------- FIM VARIAVEIS -------------//
 
 	}
@@ -126,7 +126,7 @@ public class EnemyController : MonoBehaviour {
             // Extra downward push while airborne; SimpleMove already applies gravity, this only
             // adds to it.
             Vector3 forward = father.transform.TransformDirection(Vector3.down);
-            father.GetComponent<CharacterController>().SimpleMove(forward * 20 * Time.deltaTime);
+            father.GetComponent<CharacterController>().Move(forward * 20 * Time.deltaTime);
         }
         // ----------------- FIM COLADO CHAO ------------------ //
     }//Fim Update
@@ -282,9 +282,9 @@ public class EnemyController : MonoBehaviour {
         attackTime = false;
 
         enemySt = EnemyState.run;
-        // Every call starts its own give-up timer, so repeated calls stack timers that each force
-        // idle later.
-        StartCoroutine(stopChasing());
+        // Each call restarts the give-up timer, so only one timer forces idle later.
+        StopCoroutine("stopChasing");
+        StartCoroutine("stopChasing");
     }
 
     public void receiveDmgTime () {
@@ -334,7 +334,8 @@ public class EnemyController : MonoBehaviour {
 
 
         // The helper is a trigger marker; touching it (the "WalkAround" tag) or coming within 1
-        // unit ends the walk.
+        // unit ends the walk. A marker left from an earlier walk is removed first.
+        Destroy(helper);
         helper = Instantiate(walkAroundHelper, posToWalkAround, walkAroundHelper.transform.rotation) as GameObject;
         enemySt = EnemyState.walkAround;
 

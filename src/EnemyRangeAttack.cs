@@ -7,6 +7,7 @@ using System.Collections;
 /// </summary>
 public class EnemyRangeAttack : MonoBehaviour {
     private bool gotTheTarget;
+    private bool attacking;
     private GameObject player;
     private GameObject father;
     public bool isRobot;
@@ -33,13 +34,13 @@ public class EnemyRangeAttack : MonoBehaviour {
                 if (!isRobot) {
                     gotTheTarget = true;
                     player = other.gameObject;
-                    // Every entry starts a new attack chain, so leaving and entering again can run
-                    // chains side by side.
-                    StartCoroutine(startAtk());
+                    // An entry starts an attack chain only when none is running, so leaving and
+                    // entering again during the wait keeps a single chain.
+                    if (!attacking) StartCoroutine(startAtk());
                 } else {
                     gotTheTarget = true;
                     player = other.gameObject;
-                    StartCoroutine(startAtkRobot());
+                    if (!attacking) StartCoroutine(startAtkRobot());
                 }
 
                 
@@ -50,6 +51,7 @@ public class EnemyRangeAttack : MonoBehaviour {
     public IEnumerator startAtk() {
         // Checked once at the start; leaving during the wait does not cancel the shot. The chain
         // stops at the next check after the player has left.
+        attacking = gotTheTarget;
         if (gotTheTarget) {
             yield return new WaitForSeconds(timeBetweenAtk);
             StartCoroutine(father.GetComponent<EnemyRangeController>().startAtk());
@@ -59,6 +61,7 @@ public class EnemyRangeAttack : MonoBehaviour {
     }
 
     public IEnumerator startAtkRobot() {
+        attacking = gotTheTarget;
         if (gotTheTarget) {
             yield return new WaitForSeconds(timeBetweenAtk);
             StartCoroutine(father.GetComponent<EnemyRangeController>().startAtkRobot());

@@ -137,8 +137,10 @@ public class EnemyRangeController : MonoBehaviour {
 
     public IEnumerator startAtkRobot() {
         yield return new WaitForSeconds(0.27f);
-        Instantiate(particleShot, pivotWeapon.transform.position, pivotWeapon.transform.rotation);
-        Instantiate(bullet, pivotWeapon.transform.position, pivotWeapon.transform.rotation);
+        if (canAtk) {
+            Instantiate(particleShot, pivotWeapon.transform.position, pivotWeapon.transform.rotation);
+            Instantiate(bullet, pivotWeapon.transform.position, pivotWeapon.transform.rotation);
+        }
         StartCoroutine(endAtkRobot());
     }
 

@@ -39,6 +39,7 @@ xP = (float)heightOriginal/(float)withOriginal;
 // Only a change in x drives z; changing z alone leaves it as set.
 if(oldScale.x != temp.x) temp.z = temp.x * xP;
 gameObject.transform.localScale = temp;
+oldScale = temp;
 }
 }
 
@@ -50,6 +51,7 @@ Vector3 temp = gameObject.transform.localScale;
 xP = (float)heightOriginal/(float)withOriginal;
 if(oldScale.x != temp.x) temp.z = temp.x * xP;
 gameObject.transform.localScale = temp;
+oldScale = temp;
 }
 }
 

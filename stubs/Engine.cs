@@ -23,7 +23,7 @@ namespace UnityEngine {
         }
 
         public static void Destroy(Object obj, float t = 0) {
-            Engine.doomed.Add((obj, Engine.time + t));
+            if (obj != null) Engine.doomed.Add((obj, Engine.time + t));
         }
     }
 
@@ -102,11 +102,14 @@ namespace UnityEngine {
             if (result is IEnumerator routine) StartCoroutine(routine);
         }
 
-        public void StartCoroutine(IEnumerator routine) {
-            var r = new Engine.Routine { owner = this, body = routine };
+        public void StartCoroutine(IEnumerator routine, string method = null) {
+            var r = new Engine.Routine { owner = this, body = routine, method = method };
             Engine.routines.Add(r);
             Engine.Step(r);
         }
+
+        public void StartCoroutine(string method) { StartCoroutine((IEnumerator)GetType().GetMethod(method).Invoke(this, null), method); }
+        public void StopCoroutine(string method) { Engine.routines.RemoveAll(r => r.owner == this && r.method == method); }
 
         public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
     }
@@ -158,6 +161,7 @@ namespace UnityEngine {
         internal class Routine {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string method;
             public int frame;
             public float resumeAt;
         }

@@ -38,10 +38,14 @@ public class EnemyTests : Scene {
     public void MeleeEnemyClosesInFacingThePlayerGivesUpAndRunsAgain() {
         MeleeEnemy();
         body.SendMessage("runTime");
-        Engine.Run(2);
+        Engine.Run(1);
+        body.SendMessage("runTime");
+        Engine.Run(1);
         Assert.InRange(Distance(), 6, 6.1f);
         Near(new Vector3(0, 0, -1), father.transform.TransformDirection(Vector3.forward));
         Engine.Run(1.1f);
+        Assert.True(anim.GetBool("Run"));
+        Engine.Run(1);
         Assert.False(anim.GetBool("Run"));
         float stopped = Distance();
         Engine.Run(2.8f);
@@ -122,13 +126,13 @@ public class EnemyTests : Scene {
     }
 
     [Fact]
-    public void EnemyChildIsRemovedAfter20Seconds() {
+    public void EnemyIsRemovedAfter20Seconds() {
         MeleeEnemy();
         Engine.Run(19.9f);
         Assert.NotNull(GameObject.Find("enemy"));
         Engine.Run(0.1f);
         Assert.Null(GameObject.Find("enemy"));
-        Assert.NotNull(GameObject.Find("father"));
+        Assert.Null(GameObject.Find("father"));
     }
 
     GameObject root, trigger;
@@ -169,6 +173,10 @@ public class EnemyTests : Scene {
         Assert.True(root.GetComponent<AudioSource>().isPlaying);
         Near(ranged.pivotWeapon.transform.position, Spawned.all[0].transform.position);
         trigger.SendMessage("OnTriggerExit", body);
+        trigger.SendMessage("OnTriggerEnter", body);
+        Engine.Run(7);
+        Assert.Equal(4, Spawned.all.Count);
+        trigger.SendMessage("OnTriggerExit", body);
         Engine.Run(8);
         int shots = Spawned.all.Count;
         Engine.Run(8);
@@ -176,10 +184,10 @@ public class EnemyTests : Scene {
     }
 
     [Fact]
-    public void RobotShootsWithoutWarmUpTakesDamageAndDies() {
+    public void RobotShootsAfterWarmUpTakesDamageAndDies() {
         RangedEnemy(true);
         trigger.SendMessage("OnTriggerEnter", player.AddComponent<Collider>());
-        Engine.Run(3.5f);
+        Engine.Run(10.5f);
         Assert.Single(Spawned.all);
         Collider weapon = Touch("MeleeWeapon");
         root.SendMessage("OnTriggerEnter", weapon);
