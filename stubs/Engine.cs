@@ -102,7 +102,9 @@ namespace UnityEngine {
             if (result is IEnumerator routine) StartCoroutine(routine);
         }
 
-        public void StartCoroutine(IEnumerator routine, string method = null) {
+        public void StartCoroutine(IEnumerator routine) { StartCoroutine(routine, null); }
+
+        internal void StartCoroutine(IEnumerator routine, string method) {
             var r = new Engine.Routine { owner = this, body = routine, method = method };
             Engine.routines.Add(r);
             Engine.Step(r);
