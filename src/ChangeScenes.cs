@@ -12,12 +12,8 @@ public Camera main2;
 		// Resets the time scale so a paused scene does not freeze this loader.
 		Time.timeScale = 1;
 		yield return new WaitForSeconds(0.5f);
-		string temp = nextScene;
-		async = Application.LoadLevelAsync(temp);
+		async = Application.LoadLevelAsync(nextScene);
 		while(!async.isDone){
-		// tempPos is computed but not used; the loop only polls loading every two seconds.
-		float tempPos = async.progress *  5.26f/1f;
-		tempPos = 5.46f - tempPos;
 		yield return new WaitForSeconds(2);
 		}
 	}

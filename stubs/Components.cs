@@ -164,7 +164,6 @@ namespace UnityEngine {
 
     public class AsyncOperation {
         public bool isDone;
-        public float progress;
     }
 
     /// <summary>Loading records the level and ends the current scene: its objects go at the end of the frame.</summary>
@@ -180,7 +179,7 @@ namespace UnityEngine {
         public static AsyncOperation LoadLevelAsync(string name) {
             loadedLevelName = name;
             EndScene();
-            return new AsyncOperation { isDone = true, progress = 1 };
+            return new AsyncOperation { isDone = true };
         }
 
         static void EndScene() { Engine.scene.ForEach(g => Object.Destroy(g)); }
