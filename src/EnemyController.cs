@@ -186,7 +186,7 @@ public class EnemyController : MonoBehaviour {
         yield return new WaitForSeconds(0.1F);
         mesh.renderer.material.SetColor("_Color", Color.white);
         meshHead.renderer.material.SetColor("_Color", Color.white);
-        GameObject party = Instantiate(partReceiveDmg, new Vector3(transform.position.x, transform.position.y + 0.4F, transform.position.z), partReceiveDmg.transform.rotation) as GameObject;
+        Instantiate(partReceiveDmg, new Vector3(transform.position.x, transform.position.y + 0.4F, transform.position.z), partReceiveDmg.transform.rotation);
         
     }
 
@@ -364,7 +364,6 @@ public class EnemyController : MonoBehaviour {
         int pRandom = Random.Range(0, 100);
 
         //Se olhar para o player.
-        Vector3 temp = father.transform.TransformDirection(Vector3.forward);
         // Faces the player before each roll, so the attack starts already aimed.
         father.transform.LookAt(new Vector3(player.transform.position.x, father.transform.position.y, player.transform.position.z));
         //Calculo de probabilidade.
@@ -390,7 +389,6 @@ public class EnemyController : MonoBehaviour {
         int pRandom = Random.Range(0, 100);
 
         //Se olhar para o player.
-        Vector3 temp = father.transform.TransformDirection(Vector3.forward);
         father.transform.LookAt(new Vector3(player.transform.position.x, father.transform.position.y, player.transform.position.z));
         //Calculo de probabilidade.
         if (pRandom >= 0 && pRandom <= porcentagemParaIniciarAtk) {
