@@ -35,7 +35,7 @@ if(oldScale != gameObject.transform.localScale){
 withOriginal = gameObject.renderer.sharedMaterial.mainTexture.width;
 heightOriginal = gameObject.renderer.sharedMaterial.mainTexture.height;
 Vector3 temp = gameObject.transform.localScale;
-xP = (float)heightOriginal/(float)withOriginal;
+xP = (float)heightOriginal/withOriginal;
 // Only a change in x drives z; changing z alone leaves it as set.
 if(oldScale.x != temp.x) temp.z = temp.x * xP;
 gameObject.transform.localScale = temp;
@@ -48,7 +48,7 @@ if(oldScale != gameObject.transform.localScale){
 withOriginal = gameObject.renderer.sharedMaterial.mainTexture.width;
 heightOriginal = gameObject.renderer.sharedMaterial.mainTexture.height;
 Vector3 temp = gameObject.transform.localScale;
-xP = (float)heightOriginal/(float)withOriginal;
+xP = (float)heightOriginal/withOriginal;
 if(oldScale.x != temp.x) temp.z = temp.x * xP;
 gameObject.transform.localScale = temp;
 oldScale = temp;

@@ -57,12 +57,11 @@ public int maxP = 20000;
 	for (int i=0; i<=finalScore; i++) {
 		
 			winScore.text = i.ToString();
-		// Integer division before the float cast, so the percentage is whole: with maxP 20000, i
-		// 6000 gives 30.
-		float tempPer = i * 100 / maxP;
+		// Integer division, so the percentage is whole: with maxP 20000, i 6000 gives 30.
+		int tempPer = i * 100 / maxP;
 		// Each star case repeats across many values of i; the done flags keep the burst effect to
 		// one per star.
-		switch((int)tempPer){
+		switch(tempPer){
 case 30:
 			star1.renderer.material = starFull;
 			if(done1 == false){
